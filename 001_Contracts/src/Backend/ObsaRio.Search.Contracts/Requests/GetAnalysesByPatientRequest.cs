@@ -1,0 +1,9 @@
+using System;
+
+namespace Contracts.Requests
+{
+    public sealed class GetAnalysesByPatientRequest
+    {
+        public Guid PatientId { get; set; }
+    }
+}

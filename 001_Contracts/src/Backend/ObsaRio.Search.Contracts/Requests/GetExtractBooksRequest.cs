@@ -1,0 +1,6 @@
+namespace Contracts.Requests
+{
+    public sealed class GetExtractBooksRequest
+    {
+    }
+}

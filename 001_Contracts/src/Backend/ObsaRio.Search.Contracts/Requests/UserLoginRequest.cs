@@ -1,0 +1,9 @@
+namespace Contracts.Requests
+{
+    public sealed class UserLoginRequest
+    {
+        public string Login { get; set; }
+
+        public string PasswordHash { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Contracts.DataContracts.EntityData
+{
+    public sealed class AffiliateDto : DtoBase
+    {
+        public string Name { get; set; }
+    }
+}

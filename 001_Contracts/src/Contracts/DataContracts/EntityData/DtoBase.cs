@@ -1,0 +1,9 @@
+using System;
+
+namespace Contracts.DataContracts.EntityData
+{
+    public class DtoBase
+    {
+        public Guid Id { get; set; }
+    }
+}

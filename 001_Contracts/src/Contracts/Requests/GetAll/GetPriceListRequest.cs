@@ -1,0 +1,6 @@
+namespace Contracts.Requests.GetAll
+{
+    public sealed class GetPriceListRequest
+    {
+    }
+}

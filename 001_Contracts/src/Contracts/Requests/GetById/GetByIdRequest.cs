@@ -1,0 +1,9 @@
+using System;
+
+namespace Contracts.Requests.GetById
+{
+    public abstract class GetByIdRequest
+    {
+        public Guid Id { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Contracts.Requests.GetById
+{
+    public sealed class GetUserRequest : GetByIdRequest
+    {
+    }
+}

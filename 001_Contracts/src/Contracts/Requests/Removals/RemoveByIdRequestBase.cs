@@ -1,0 +1,9 @@
+using System;
+
+namespace Contracts.Requests.Removals
+{
+    public abstract class RemoveByIdRequestBase
+    {
+        public Guid Id { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Contracts.Requests.Removals
+{
+    public sealed class RemoveDiagnosisRequest : RemoveByIdRequestBase
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Contracts.DataContracts.EntityData;
+
+namespace Contracts.Requests.Updates
+{
+    public sealed class UpdateDiagnosesRequest : UpdateBookRequestBase<DiagnosisDto>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace ClientBootstrapper.Steps
+{
+    public class CheckInternetConnectionStep
+    {
+        public void Run()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace Dal.Entities.Interfaces
+{
+    public interface IBaseEntity
+    {
+        Guid Id { get; set; }
+    }
+}

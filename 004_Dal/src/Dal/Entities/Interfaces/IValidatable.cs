@@ -1,0 +1,7 @@
+namespace Dal.Entities.Interfaces
+{
+    public interface IValidatable
+    {
+        bool IsValid();
+    }
+}

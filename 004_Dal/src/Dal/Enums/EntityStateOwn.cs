@@ -1,0 +1,9 @@
+namespace Dal.Enums
+{
+    public enum EntityStateOwn
+    {
+        Added,
+        Modified,
+        Deleted
+    }
+}
