@@ -1,0 +1,22 @@
+using System;
+using Dal.Enums;
+
+namespace Contracts.DataContracts.EntityData
+{
+    public sealed class UserDto : DtoBase
+    {
+        public Guid AffiliateId { get; set; }
+
+        public string FirstName { get; set; }
+
+        public string LastName { get; set; }
+
+        public string Login { get; set; }
+
+        public string Password { get; set; }
+
+        public string Patronymic { get; set; }
+
+        public Role Role { get; set; }
+    }
+}
