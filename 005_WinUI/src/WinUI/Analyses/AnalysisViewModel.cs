@@ -49,7 +49,7 @@ namespace WinUI.Analyses
             set
             {
                 Model.Note = value;
-                if (Model.Type == AnalysisType.Spermogram)
+                if (Model.Type == AnalysisType.Spermogramma)
                 {
                     var diagnos = SpermoExtraDiagnoses.Get(Model.Note);
                     if (diagnos != null)

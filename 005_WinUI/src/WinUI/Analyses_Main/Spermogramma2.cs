@@ -285,7 +285,7 @@ namespace WinUI.Analyses.Main
             }
             if (propertyName == NameOf<Spermogramma2>.Property(x => x.Leiko))
             {
-                return ValidationHelper.Double(Leiko, 0, 1, canBeZero:true).Status;
+                return ValidationHelper.Double(Leiko, 0, 1, false, true).Status;
             }
             return ValidationStatus.Ok;
         }

@@ -44,7 +44,7 @@ namespace WinUI.Views
         {
             analysisTypeTabMap = new Dictionary<AnalysisType, TabControl>()
             {
-                { AnalysisType.Marathon, TabMar },
+                { AnalysisType.Mar, TabMar },
                 { AnalysisType.Spermogramma, TabSpermogramma },
                 { AnalysisType.Ros, TabRos },
             };

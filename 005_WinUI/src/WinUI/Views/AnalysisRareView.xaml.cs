@@ -45,9 +45,9 @@ namespace WinUI.Views
             analysisTypeTabMap = new Dictionary<AnalysisType, TabControl>()
             {
                 { AnalysisType.Leiko, TabLeiko },
-                { AnalysisType.Desquama, TabSecret },
+                { AnalysisType.Secret, TabSecret },
                 { AnalysisType.Uretrit, TabUretrit },
-                { AnalysisType.Probpromivka, TabProbnayaPromivka }
+                { AnalysisType.ProbnayaOtmivka, TabProbnayaPromivka }
             };
 
             if (!patientModel.Analyses.Any())

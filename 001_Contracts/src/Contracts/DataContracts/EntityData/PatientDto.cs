@@ -27,5 +27,7 @@ namespace Contracts.DataContracts.EntityData
         public string Status { get; set; }
 
         public Guid UserId { get; set; }
+
+        public override string ToString() => $"{LastName} {FirstName} {Patronymic}";
     }
 }

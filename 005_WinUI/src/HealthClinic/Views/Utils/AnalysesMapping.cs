@@ -19,13 +19,13 @@ namespace WinUI.Utils {
         #region Fields
 
         private static readonly Dictionary<AnalysisType, Type> analysisTypeMap = new Dictionary<AnalysisType, Type> {
-            {AnalysisType.Akrokhordon, typeof(Akro)},
+            {AnalysisType.Akro, typeof(Akro)},
             {AnalysisType.Bio, typeof(Bio)},
             {AnalysisType.Dnk, typeof(Dnk)},
             {AnalysisType.Gistoni, typeof(Gistoni)},
-            {AnalysisType.Leyco, typeof(Leiko)},
+            {AnalysisType.Leiko, typeof(Leiko)},
             {AnalysisType.Mar, typeof(Mar)},
-            {AnalysisType.ProbyOtmivki, typeof(ProbnayaOtmivka)},
+            {AnalysisType.ProbnayaOtmivka, typeof(ProbnayaOtmivka)},
             {AnalysisType.Ros, typeof(Ros)},
             {AnalysisType.Secret, typeof(Secret)},
             {AnalysisType.Uretrit, typeof(Uretrit)}
@@ -33,13 +33,13 @@ namespace WinUI.Utils {
 
         private static readonly Dictionary<AnalysisType, Func<UserControl>> analysisTypeUserControlMap =
             new Dictionary<AnalysisType, Func<UserControl>> {
-                {AnalysisType.Akrokhordon, () => new AkroView()},
+                {AnalysisType.Akro, () => new AkroView()},
                 {AnalysisType.Bio, () => new BioView()},
                 {AnalysisType.Dnk, () => new DnkView()},
                 {AnalysisType.Gistoni, () => new GistoniView()},
-                {AnalysisType.Leyco, () => new LeikoView()},
+                {AnalysisType.Leiko, () => new LeikoView()},
                 {AnalysisType.Mar, () => new MarTestView()},
-                {AnalysisType.ProbyOtmivki, () => new ProbnayaPromivkaView()},
+                {AnalysisType.ProbnayaOtmivka, () => new ProbnayaPromivkaView()},
                 {AnalysisType.Ros, () => new RosView()},
                 {AnalysisType.Secret, () => new SecretView()},
                 {AnalysisType.Spermogramma, () => new SpermogrammaView()},

@@ -50,7 +50,7 @@ namespace WinUI.ViewModel.Administration
         protected override string SaveModelInfoText => "Информация о прайс-листе успешно обновлена";
 
         protected override PriceListModel CreateNewDefaultModel() =>
-            new PriceListModel { AnalysisType = AnalysisType.Default, Name = "Новая позиция", AffiliateId = AffiliateId };
+            new PriceListModel { AnalysisType = AnalysisType.Spermogramma, Name = "Новая позиция", AffiliateId = AffiliateId };
 
         protected override void RemoveModel(PriceListModel model)
         {

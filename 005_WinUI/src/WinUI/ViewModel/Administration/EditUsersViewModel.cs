@@ -46,7 +46,7 @@ namespace WinUI.ViewModel.Administration
         protected override UserViewModel CreateNewDefaultModel() => new UserViewModel
         {
             AffiliateId = App.CurrentAffiliateId,
-            Role = Role.Default
+            Role = Role.Executor
         };
 
         protected override void RemoveModel(UserViewModel model)

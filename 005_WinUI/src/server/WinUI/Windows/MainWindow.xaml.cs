@@ -12,7 +12,6 @@ using WinUI.Analyses;
 using WinUI.Communication;
 using WinUI.Models.EntityData;
 using WinUI.Utils;
-using WinUI.Utils.Reporting;
 using WinUI.ViewModel;
 using WinUI.Views;
 using static Dal.Enums.AnalysisType;
@@ -41,16 +40,16 @@ namespace WinUI.Windows
                 new Dictionary<AnalysisType, TabItem>
                 {
                     [Spermogramma] = AnalysesMain,
-                    [SpermogrammaByKruger] = AnalysesMain,
-                    [Pcr] = AnalysesMain,
-                    [Fti903] = AnalysesAdditional,
-                    [SemenalFructoseAndFosfAcidase] = AnalysesAdditional,
-                    [StudyOfTheJuice] = AnalysesAdditional,
-                    [ClinicalAndChemicalStudiesSert] = AnalysesAdditional,
-                    [AnalysisOfSemenFerning] = AnalysesRare,
-                    [SemenAnalysis] = AnalysesRare,
-                    [SemenAnalysisNew] = AnalysesRare,
-                    [SpermogrammaNew] = AnalysesRare
+                    [Ros] = AnalysesMain,
+                    [Mar] = AnalysesMain,
+                    [Dnk] = AnalysesAdditional,
+                    [Akro] = AnalysesAdditional,
+                    [Gistoni] = AnalysesAdditional,
+                    [Bio] = AnalysesAdditional,
+                    [ProbnayaOtmivka] = AnalysesRare,
+                    [Leiko] = AnalysesRare,
+                    [Uretrit] = AnalysesRare,
+                    [Secret] = AnalysesRare
                 };
         }
 
@@ -221,7 +220,7 @@ namespace WinUI.Windows
                 GroupAnalyses.Visibility = Visibility.Collapsed;
                 PopupMessageManager.Info(
                     "Не найдено ни одного пациента, удовлетворяющего запросу");
-                if (App.CurrentUser.Role != Role.Researcher)
+                if (App.CurrentUser.Role != Role.Executor)
                     BtnCreate.IsEnabled = true;
             }
         }

@@ -186,19 +186,19 @@ namespace WinUI.Analyses.Additional
             if (propertyName == NameOf<Akro>.Property(x => x.Aktivnost))
             {
                 return ValidationHelper.Double(Aktivnost, 0, null,
-                    ignoreLowerBoundary: false, ignoreUpperBoundary: false).Status;
+                    excludeMin: false, excludeMax: false).Status;
             }
 
             if (propertyName == NameOf<Akro>.Property(x => x.Index))
             {
                 return ValidationHelper.Double(Index, 10, 50,
-                    ignoreLowerBoundary: false, ignoreUpperBoundary: false).Status;
+                    excludeMin: false, excludeMax: false).Status;
             }
 
             if (propertyName == NameOf<Akro>.Property(x => x.AllSpermCount))
             {
                 return ValidationHelper.Double(AllSpermCount, 15, null,
-                    ignoreLowerBoundary: false, ignoreUpperBoundary: false).Status;
+                    excludeMin: false, excludeMax: false).Status;
             }
 
             return ValidationStatus.Ok;

@@ -38,10 +38,8 @@ namespace WinUI.Utils
         {
             switch (type)
             {
-                case AnalysisType.Biochemical:
-                case AnalysisType.Coagulogram:
-                case AnalysisType.Pcr:
-                case AnalysisType.Seminiologia:
+                case AnalysisType.Bio:
+                case AnalysisType.Spermogramma:
                     return $"[{patient.PriceListItem.Name}]";
                 default:
                     return string.Empty;

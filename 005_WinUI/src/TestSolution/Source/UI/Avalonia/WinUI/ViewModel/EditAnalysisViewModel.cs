@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
-using GalaSoft.MvvmLight.Messaging;
 using WinUI.Analyses;
 using WinUI.Communication;
 using WinUI.Models.EntityData;

@@ -1,0 +1,10 @@
+namespace ClientBootstrapper
+{
+    public partial class MainWindow
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

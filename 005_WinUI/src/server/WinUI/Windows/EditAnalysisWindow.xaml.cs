@@ -1,0 +1,14 @@
+namespace WinUI.Windows
+{
+    public partial class EditAnalysisWindow
+    {
+        #region Constructors and Destructors
+
+        public EditAnalysisWindow()
+        {
+            InitializeComponent();
+        }
+
+        #endregion
+    }
+}
