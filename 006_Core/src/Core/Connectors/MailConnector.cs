@@ -24,6 +24,13 @@ namespace Core.Connectors
                 using (var message = new MailMessage())
                 {
                     var settings = ConfigurationManager.GetSection("system.net/mailSettings/smtp") as SmtpSection;
+                    if (settings != null)
+                    {
+                        // Способ доставки задаётся явно: не каждая среда выполнения берёт его из конфигурации сама.
+                        client.DeliveryMethod = settings.DeliveryMethod;
+                        client.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                    }
+
                     message.From = new MailAddress(settings?.From ?? "lab@localhost", mailParams.From);
                     foreach (var address in mailParams.Recipients ?? new string[0])
                     {
