@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows;
 using Ninject;
 using Reports.ReportGenerator;
+using WinUI.Communication;
 using WinUI.Models.EntityData;
 using WinUI.Services;
 using WinUI.Utils;
@@ -40,6 +41,7 @@ namespace WinUI
             base.OnStartup(e);
             ShutdownMode = ShutdownMode.OnExplicitShutdown;
 
+            DtoMappings.Bind();
             Kernel = new StandardKernel();
             Kernel.Bind<IReportGenerator>().To<ReportGenerator>();
 

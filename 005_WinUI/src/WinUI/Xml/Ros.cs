@@ -171,7 +171,7 @@ namespace WinUI.Analyses.Main
             if (IsRosOtmitiy)
             {
                 Svetosumma = "-";
-                SpermoConcentration = "10";
+                SpermoConcentration = "1";
                 AfkSemennoyPlazmi = "-";
                 AfkControlSystem = "-";
                 FormazanEstimation = "-";
@@ -235,7 +235,7 @@ namespace WinUI.Analyses.Main
                 diagnoses.Add("Избыточная продукция активных форм кислорода");
             }
 
-            if (new AnalysisValue<double>(AfkOtmitieSpermoMeasured).GreaterOrEq(2))
+            if (new AnalysisValue<double>(MaxSvetimost).GreaterOrEq(2))
             {
                 diagnoses.Add("Избыточная продукция активных форм кислорода. Оксидативный стресс сперматозоидов");
             }

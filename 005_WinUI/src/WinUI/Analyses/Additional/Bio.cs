@@ -219,11 +219,11 @@ namespace WinUI.Analyses.Additional
 		protected override ValidationStatus Validate(string propertyName)
 		{
 			if (propertyName == NameOf<Bio>.Property(x => x.Fructoza))
-				return ValidationHelper.Double(Fructoza, 13).Status;
+				return ValidationHelper.Double(Fructoza, 13, null, true).Status;
 			if (propertyName == NameOf<Bio>.Property(x => x.Cytrat))
-				return ValidationHelper.Double(Cytrat, 10).Status;
+				return ValidationHelper.Double(Cytrat, 10, null, true).Status;
 			if (propertyName == NameOf<Bio>.Property(x => x.AlfaGlikozidaza))
-				return ValidationHelper.Double(AlfaGlikozidaza, 20).Status;
+				return ValidationHelper.Double(AlfaGlikozidaza, 20, null, true).Status;
 
 			return ValidationStatus.Ok;
 		}

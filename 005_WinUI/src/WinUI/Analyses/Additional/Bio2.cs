@@ -279,7 +279,7 @@ namespace WinUI.Analyses.Additional
 		protected override ValidationStatus Validate(string propertyName)
 		{
 			if (propertyName == NameOf<Bio2>.Property(x => x.Fructoza))
-				return ValidationHelper.Double(Fructoza, 13).Status;
+				return ValidationHelper.Double(Fructoza, 13, null, true).Status;
 
 			if (propertyName == NameOf<Bio2>.Property(x => x.Zinc))
 				return RequiresRedo
@@ -287,7 +287,7 @@ namespace WinUI.Analyses.Additional
 					: ValidationHelper.Double(Zinc, 0.31, ZincFactor).Status;
 
 			if (propertyName == NameOf<Bio2>.Property(x => x.AlfaGlikozidaza))
-				return ValidationHelper.Double(AlfaGlikozidaza, 20).Status;
+				return ValidationHelper.Double(AlfaGlikozidaza, 20, null, true).Status;
 
 			return ValidationStatus.Ok;
 		}

@@ -293,7 +293,7 @@ namespace WinUI.Analyses.Additional
             if (propertyName == NameOf<Dnk>.Property(x => x.WithoutFragment))
                 return ValidationHelper.Int(WithoutFragment, 85, 100).Status;
             if (propertyName == NameOf<Dnk>.Property(x => x.WithFragment))
-                return ValidationHelper.Int(WithFragment, 0, 15).Status;
+                return ValidationHelper.Int(WithFragment, 0, 15, false, true).Status;
             if (propertyName == NameOf<Dnk>.Property(x => x.AverageScore))
                 return ValidationHelper.Double(AverageScore, 0, 1.5).Status;
 

@@ -20,7 +20,7 @@ namespace WinUI.Analyses.Special
         protected override ValidationStatus Validate(string propertyName)
         {
             if (propertyName == NameOf<Leiko>.Property(x => x.Leikocyti))
-                return ValidationHelper.Double(Leikocyti, 0, 1).Status;
+                return ValidationHelper.Double(Leikocyti, 0, 1, false, true).Status;
             return ValidationStatus.Ok;
         }
 
