@@ -27,7 +27,7 @@ namespace Tests.Analyses
 
         [Theory]
         [InlineData("", false, false, false, false)]
-        [InlineData(" - ", false, false, false, false)]
+        [InlineData("-", false, false, false, false)]
         [InlineData("abc", false, false, false, false)]
         [InlineData("4", true, true, false, false)]
         [InlineData("5", false, true, false, true)]

@@ -171,7 +171,7 @@ namespace WinUI.Analyses.Main
             if (IsRosOtmitiy)
             {
                 Svetosumma = "-";
-                SpermoConcentration = "1";
+                SpermoConcentration = "10";
                 AfkSemennoyPlazmi = "-";
                 AfkControlSystem = "-";
                 FormazanEstimation = "-";
