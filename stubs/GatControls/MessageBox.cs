@@ -1,6 +1,6 @@
 // Stand-in for Gat.Controls' message box (Gat.Controls is not served by NuGet here): MessageBoxView holds its
 // view-model under the resource "ViewModel", and MessageBoxViewModel.Show shows a real WPF message box.
-using System.Windows;
+using System.Windows.Controls;
 using WpfButton = System.Windows.MessageBoxButton;
 using WpfImage = System.Windows.MessageBoxImage;
 using WpfResult = System.Windows.MessageBoxResult;
@@ -28,7 +28,7 @@ namespace Gat.Controls
         No
     }
 
-    public class MessageBoxView : Window
+    public class MessageBoxView : UserControl
     {
         public MessageBoxView()
         {
