@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Runtime.Serialization;
 using System.Text;
@@ -163,8 +164,15 @@ namespace LabService
             Route<GetExtractBooksRequest>("get", request => connector.GetExtractBooks());
             Route<GetPatientRequest>("get", request => Map<PatientEntity, PatientDto>(connector.GetPatientById(request.Id)));
             Route<GetPriceListRequest>("get", request => MapAll<PriceListEntity, PriceListItemDto>(connector.GetPriceList()));
-            Route<GetTodayJournalRequest>("get", request => connector.GetTodayJournal());
-            Route<GetTodayPriceListRequest>("get", request => connector.GetPriceListWithSelectedToday(request.PatientId));
+            // LocalConnector answers these two for every branch: only the rows of the request's branch are kept
+            Route<GetTodayJournalRequest>("get", request => connector.GetTodayJournal()
+                .Select(x => { x.Patients = x.Patients.Where(y => y.PriceListItem.AffiliateId == request.AffiliateId).ToList(); return x; })
+                .Where(x => x.Patients.Count > 0).ToList());
+            Route<GetTodayPriceListRequest>("get", request =>
+            {
+                var branchItems = new HashSet<Guid>(connector.GetPriceList().Where(x => x.AffiliateId == request.AffiliateId).Select(x => x.Id));
+                return connector.GetPriceListWithSelectedToday(request.PatientId).Where(x => branchItems.Contains(x.Id)).ToList();
+            });
             Route<GetUserRequest>("get", request => Map<UserEntity, UserDto>(connector.GetUserById(request.Id)));
             Route<UserLoginRequest>("post", Login);
 

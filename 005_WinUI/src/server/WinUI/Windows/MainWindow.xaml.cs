@@ -144,6 +144,7 @@ namespace WinUI.Windows
 
             var newPatient = ServerConnector.AddOrUpdatePatient(patientViewModel.ToModel());
             patientViewModel.Id = newPatient.Id;
+            patientViewModel.Model = newPatient;
 
             UpdateDataContexts();
             PopupMessageManager.Info($"Новый пациент {patientViewModel} успешно создан!");
@@ -176,7 +177,7 @@ namespace WinUI.Windows
             if (!PopupMessageManager.Question("Вы уверены, что персональные данные введены верно?"))
                 return;
 
-            ServerConnector.AddOrUpdatePatient(patientViewModel.ToModel());
+            patientViewModel.Model = ServerConnector.AddOrUpdatePatient(patientViewModel.ToModel());
             UpdateDataContexts();
             PopupMessageManager.Info("Персональные данные пациента успешно сохранены");
         }
@@ -314,7 +315,7 @@ namespace WinUI.Windows
                 .Where(x => x.IsFinished && x.LastTimeSent == null)
                 .ToArray();
             Emailing.SendEmail(unemailedAnalyses, selectedPatient.Patient);
-            foreach (var analysis in unemailedAnalyses.Where(x => x.IsChosen))
+            foreach (var analysis in unemailedAnalyses)
             {
                 analysis.Model.LastTimeSent = DateTime.Now;
                 analysis.LastTimeSent = DateTime.Now;
