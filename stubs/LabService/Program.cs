@@ -165,9 +165,12 @@ namespace LabService
             Route<GetPatientRequest>("get", request => Map<PatientEntity, PatientDto>(connector.GetPatientById(request.Id)));
             Route<GetPriceListRequest>("get", request => MapAll<PriceListEntity, PriceListItemDto>(connector.GetPriceList()));
             // LocalConnector answers these two for every branch: only the rows of the request's branch are kept
-            Route<GetTodayJournalRequest>("get", request => connector.GetTodayJournal()
-                .Select(x => { x.Patients = x.Patients.Where(y => y.PriceListItem.AffiliateId == request.AffiliateId).ToList(); return x; })
-                .Where(x => x.Patients.Count > 0).ToList());
+            Route<GetTodayJournalRequest>("get", request =>
+            {
+                var journal = connector.GetTodayJournal();
+                journal.ForEach(x => x.Patients.RemoveAll(y => y.PriceListItem.AffiliateId != request.AffiliateId));
+                return journal.Where(x => x.Patients.Count > 0).ToList();
+            });
             Route<GetTodayPriceListRequest>("get", request =>
             {
                 var branchItems = new HashSet<Guid>(connector.GetPriceList().Where(x => x.AffiliateId == request.AffiliateId).Select(x => x.Id));
