@@ -7,7 +7,7 @@ namespace Tests.Analyses
     {
         private const string Disorder = "Нарушена акросомальная реакция сперматозоидов.";
 
-        /// <summary>The factors of the index and of the activity go by the sperm count: up to 30, 60, 120, 240 and above.</summary>
+        /// <summary>The factors of the index and of the activity go by the sperm count: below 1, up to 30, 60, 120, 240 and above.</summary>
         [Theory]
         [InlineData("0,5", "15", "1", "33,33", "599,52", "[] Норма.")]
         [InlineData("0,5", "31", "1", "32,26", "580,18", "[] Норма.")]
@@ -15,6 +15,7 @@ namespace Tests.Analyses
         [InlineData("0,5", "121", "1", "33,06", "594,57", "[] Норма.")]
         [InlineData("0,5", "241", "1", "33,2", "597,03", "[] Норма.")]
         [InlineData("0,5", "10", "1", "50", "899,28", "[AllSpermCount] Норма.")]
+        [InlineData("0,5", "0,5", "1", "10000", "3597,12", "[AllSpermCount,Index] " + Disorder)]
         [InlineData("0,5", "50", "2,5", "8", "359,71", "[Index] " + Disorder)]
         [InlineData("0,5", "50", "0,25", "80", "359,71", "[Index] " + Disorder)]
         [InlineData("-", "-", "-", "-", "-", "[] ")]
@@ -25,6 +26,18 @@ namespace Tests.Analyses
             {
                 Assert.Equal((index, aktivnost), (results.Index, results.Aktivnost));
                 Assert.Equal(shown, screen.Shown);
+            }
+        }
+
+        /// <summary>Without sperm the index and the activity can't be worked out, and the analysis can't be finished.</summary>
+        [Fact]
+        public void AkrosinWithoutSperm()
+        {
+            var results = new Akro();
+            using (new Screen(results, "Акрозин").Enter("Dkp=0,5", "AllSpermCount=0", "Pk=1"))
+            {
+                results.ForceValidate();
+                Assert.Equal(("", "", true), (results.Index, results.Aktivnost, results.HasNulls));
             }
         }
 

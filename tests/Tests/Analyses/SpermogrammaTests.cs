@@ -35,6 +35,33 @@ namespace Tests.Analyses
             }
         }
 
+        [Fact]
+        public void EditedValuesRecalculateTheDerivedOnes()
+        {
+            foreach (var results in BothVersions)
+            {
+                using (new Screen(results, Item, null, Normal).Enter("FastForwardMove=20", "NotForwardMove=5", "GolovkaDefects=50", "Obiem=3"))
+                {
+                    var s = (ISpermogramma)results;
+                    Assert.Equal(("65", "30", "90", "10", "150,6"),
+                        (s.NotSpermoMove, s.ProgressMovement, s.PatologyForms, s.NormalForms, s.SpermCountAll));
+                    Assert.True(results.ValidateBeforeSave());
+                }
+            }
+        }
+
+        [Fact]
+        public void NoteDiagnosisIsAddedToTheConclusionOnce()
+        {
+            using (var screen = new Screen(new Spermogramma(), Item, null, Normal))
+            {
+                const string note = "В нативном препарате и в осадке после центрифугирования, в окрашенных мазках сперматозоиды не обнаружены";
+                screen.Analysis.Note = note;
+                screen.Analysis.Note = note + ".";
+                Assert.Equal(" Азооспермия.", screen.Analysis.Model.Conclusion);
+            }
+        }
+
         [Theory]
         [InlineData("[SpermCountAll] Аспермия.", "Obiem=-")]
         [InlineData("[Obiem] Олигоспермия. Нормозооспермия.", "Obiem=1")]

@@ -52,7 +52,7 @@ namespace WinUI.Analyses
                 if (Model.Type == AnalysisType.Spermogramma)
                 {
                     var diagnos = SpermoExtraDiagnoses.Get(Model.Note);
-                    if (diagnos != null)
+                    if (diagnos != null && Model.Conclusion?.Contains(diagnos) != true)
                     {
                         Model.Conclusion += " " + diagnos;
                         RaisePropertyChanged(() => Conclusion);

@@ -49,6 +49,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 fastForwardMove = value;
+                ProgressMovement = CalcProgressMovement();
+                NotSpermoMove = CalcNotSpermoMove();
                 RaisePropertyChanged(() => ProgressMovement);
                 RaisePropertyChanged(() => NotSpermoMove);
             }
@@ -60,6 +62,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 golovkaDefects = value;
+                PatologyForms = CalcPatologyForms();
+                NormalForms = CalcNormalForms();
                 RaisePropertyChanged(() => PatologyForms);
                 RaisePropertyChanged(() => NormalForms);
             }
@@ -71,6 +75,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 hvostDefects = value;
+                PatologyForms = CalcPatologyForms();
+                NormalForms = CalcNormalForms();
                 RaisePropertyChanged(() => PatologyForms);
                 RaisePropertyChanged(() => NormalForms);
             }
@@ -86,6 +92,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 middlePartDefects = value;
+                PatologyForms = CalcPatologyForms();
+                NormalForms = CalcNormalForms();
                 RaisePropertyChanged(() => PatologyForms);
                 RaisePropertyChanged(() => NormalForms);
             }
@@ -97,6 +105,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 mixedPatology = value;
+                PatologyForms = CalcPatologyForms();
+                NormalForms = CalcNormalForms();
                 RaisePropertyChanged(() => PatologyForms);
                 RaisePropertyChanged(() => NormalForms);
             }
@@ -111,6 +121,7 @@ namespace WinUI.Analyses.Main
             set
             {
                 notForwardMove = value;
+                NotSpermoMove = CalcNotSpermoMove();
                 RaisePropertyChanged(() => NotSpermoMove);
             }
         }
@@ -123,6 +134,7 @@ namespace WinUI.Analyses.Main
             set
             {
                 obiem = value;
+                SpermCountAll = CalcSpermCountAll();
                 RaisePropertyChanged(() => SpermCountAll);
             }
         }
@@ -138,6 +150,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 slowForwardMove = value;
+                ProgressMovement = CalcProgressMovement();
+                NotSpermoMove = CalcNotSpermoMove();
                 RaisePropertyChanged(() => ProgressMovement);
                 RaisePropertyChanged(() => NotSpermoMove);
             }
@@ -151,6 +165,7 @@ namespace WinUI.Analyses.Main
             set
             {
                 spermCountInOne = value;
+                SpermCountAll = CalcSpermCountAll();
                 RaisePropertyChanged(() => SpermCountAll);
             }
         }

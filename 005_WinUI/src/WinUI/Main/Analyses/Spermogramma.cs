@@ -60,6 +60,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.fastForwardMove = value;
+                this.ProgressMovement = this.CalcProgressMovement();
+                this.NotSpermoMove = this.CalcNotSpermoMove();
                 this.RaisePropertyChanged(() => this.ProgressMovement);
                 this.RaisePropertyChanged(() => this.NotSpermoMove);
             }
@@ -71,6 +73,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.golovkaDefects = value;
+                this.PatologyForms = this.CalcPatologyForms();
+                this.NormalForms = this.CalcNormalForms();
                 this.RaisePropertyChanged(() => this.PatologyForms);
                 this.RaisePropertyChanged(() => this.NormalForms);
             }
@@ -82,6 +86,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.hvostDefects = value;
+                this.PatologyForms = this.CalcPatologyForms();
+                this.NormalForms = this.CalcNormalForms();
                 this.RaisePropertyChanged(() => this.PatologyForms);
                 this.RaisePropertyChanged(() => this.NormalForms);
             }
@@ -99,6 +105,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.middlePartDefects = value;
+                this.PatologyForms = this.CalcPatologyForms();
+                this.NormalForms = this.CalcNormalForms();
                 this.RaisePropertyChanged(() => this.PatologyForms);
                 this.RaisePropertyChanged(() => this.NormalForms);
             }
@@ -110,6 +118,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.mixedPatology = value;
+                this.PatologyForms = this.CalcPatologyForms();
+                this.NormalForms = this.CalcNormalForms();
                 this.RaisePropertyChanged(() => this.PatologyForms);
                 this.RaisePropertyChanged(() => this.NormalForms);
             }
@@ -125,6 +135,7 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.notForwardMove = value;
+                this.NotSpermoMove = this.CalcNotSpermoMove();
                 this.RaisePropertyChanged(() => this.NotSpermoMove);
             }
         }
@@ -137,6 +148,7 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.obiem = value;
+                this.SpermCountAll = this.CalcSpermCountAll();
                 this.RaisePropertyChanged(() => this.SpermCountAll);
             }
         }
@@ -155,6 +167,8 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.slowForwardMove = value;
+                this.ProgressMovement = this.CalcProgressMovement();
+                this.NotSpermoMove = this.CalcNotSpermoMove();
                 this.RaisePropertyChanged(() => this.ProgressMovement);
                 this.RaisePropertyChanged(() => this.NotSpermoMove);
             }
@@ -168,6 +182,7 @@ namespace WinUI.Analyses.Main
             set
             {
                 this.spermCountInOne = value;
+                this.SpermCountAll = this.CalcSpermCountAll();
                 this.RaisePropertyChanged(() => this.SpermCountAll);
             }
         }

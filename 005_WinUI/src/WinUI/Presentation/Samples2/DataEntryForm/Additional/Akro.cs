@@ -45,7 +45,7 @@ namespace WinUI.Analyses.Additional
                 var dkpResult = ValidationHelper.Double(Dkp);
                 var allSpermCountResult = ValidationHelper.Double(AllSpermCount);
 
-                if (!dkpResult.HasValue || !allSpermCountResult.HasValue)
+                if (!dkpResult.HasValue || !allSpermCountResult.HasValue || allSpermCountResult.Result == 0)
                 {
                     return "";
                 }
@@ -94,7 +94,7 @@ namespace WinUI.Analyses.Additional
                 var pkResult = ValidationHelper.Double(Pk);
                 var allSpermCountResult = ValidationHelper.Double(AllSpermCount);
 
-                if (!dkpResult.HasValue || !allSpermCountResult.HasValue || !pkResult.HasValue)
+                if (!dkpResult.HasValue || !allSpermCountResult.HasValue || !pkResult.HasValue || allSpermCountResult.Result == 0)
                 {
                     return "";
                 }
@@ -127,8 +127,7 @@ namespace WinUI.Analyses.Additional
                 {
                     index = 1;
                 }
-
-                if ((value) <= 30)
+                else if ((value) <= 30)
                 {
                     index = 0.1;
                 }
@@ -159,8 +158,7 @@ namespace WinUI.Analyses.Additional
                 {
                     index = 1;
                 }
-
-                if ((value) <= 30)
+                else if ((value) <= 30)
                 {
                     index = 5;
                 }
