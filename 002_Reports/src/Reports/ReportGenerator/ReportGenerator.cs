@@ -57,13 +57,13 @@ public sealed class ReportGenerator : IReportGenerator
         }
 
         report.Refresh();
-        var data2 = report.Render("Pdf", string.Empty, out var ContentType, out _, out var Extension, out _, out _);
+        var pdf = report.Render("Pdf", string.Empty, out var contentType, out _, out var extension, out _, out _);
 
         return new ExportResult
         {
-            ContentType = ContentType,
-            Data = data2,
-            Extension = Extension
+            ContentType = contentType,
+            Data = pdf,
+            Extension = extension
         };
     }
 
