@@ -269,7 +269,7 @@ namespace WinUI.Analyses.Main
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.Consistence))
             {
-                return ValidationHelper.Double(this.Consistence, new double?(0.1), new double?(0.5)).Status;
+                return ValidationHelper.Double(this.Consistence, 0.1, 0.5).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.Ph))
@@ -294,22 +294,22 @@ namespace WinUI.Analyses.Main
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.FastForwardMove))
             {
-                return ValidationHelper.Int(this.FastForwardMove, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.FastForwardMove, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.SlowForwardMove))
             {
-                return ValidationHelper.Int(this.SlowForwardMove, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.SlowForwardMove, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.NotForwardMove))
             {
-                return ValidationHelper.Int(this.NotForwardMove, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.NotForwardMove, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.NotSpermoMove))
             {
-                return ValidationHelper.Int(this.NotSpermoMove, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.NotSpermoMove, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.Jiznesposob))
@@ -324,27 +324,27 @@ namespace WinUI.Analyses.Main
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.PatologyForms))
             {
-                return ValidationHelper.Int(this.PatologyForms, new int?(0), new int?(86)).Status;
+                return ValidationHelper.Int(this.PatologyForms, 0, 86).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.GolovkaDefects))
             {
-                return ValidationHelper.Int(this.GolovkaDefects, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.GolovkaDefects, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.MiddlePartDefects))
             {
-                return ValidationHelper.Int(this.MiddlePartDefects, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.MiddlePartDefects, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.HvostDefects))
             {
-                return ValidationHelper.Int(this.HvostDefects, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.HvostDefects, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.MixedPatology))
             {
-                return ValidationHelper.Int(this.MixedPatology, new int?(0), new int?(100)).Status;
+                return ValidationHelper.Int(this.MixedPatology, 0, 100).Status;
             }
 
             if (propertyName == NameOf<Spermogramma>.Property(x => x.Leiko))
