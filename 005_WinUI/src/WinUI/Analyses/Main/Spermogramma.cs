@@ -370,18 +370,18 @@ namespace WinUI.Analyses.Main
                 return diagnoses;
             }
 
-            var pr = new AnalysisValue<double>(this.ProgressMovement);
-            var norm = new AnalysisValue<double>(this.NormalForms);
-            var patg = new AnalysisValue<double>(this.PatologyForms);
-            var spcc = new AnalysisValue<double>(this.SpermCountInOne);
+            var progress = new AnalysisValue<double>(this.ProgressMovement);
+            var normal = new AnalysisValue<double>(this.NormalForms);
+            var patology = new AnalysisValue<double>(this.PatologyForms);
+            var spermCountInOne = new AnalysisValue<double>(this.SpermCountInOne);
 
             if (new AnalysisValue<double>(this.Obiem).Less(1.5))
             {
                 diagnoses.Add("Олигоспермия");
             }
 
-            var vneher = this.VneshniyVid.ToLower();
-            if (vneher.Contains("розовая гомогенная") || vneher.Contains("красная гомогенная") || vneher.Contains("бурая гомогенная"))
+            var vneshniyVid = this.VneshniyVid.ToLower();
+            if (vneshniyVid.Contains("розовая гомогенная") || vneshniyVid.Contains("красная гомогенная") || vneshniyVid.Contains("бурая гомогенная"))
             {
                 diagnoses.Add("Гемоспермия");
             }
@@ -391,25 +391,25 @@ namespace WinUI.Analyses.Main
                 diagnoses.Add("Вискозипатия");
             }
 
-            if (pr.Less(32) && norm.Less(14) && patg.Greater(86) && spcc.GreaterOrEq(15))
+            if (progress.Less(32) && normal.Less(14) && patology.Greater(86) && spermCountInOne.GreaterOrEq(15))
             {
                 diagnoses.Add("Астенотератозооспермия");
             }
-            else if (spcc.Less(15) && pr.Less(32) && norm.GreaterOrEq(14))
+            else if (spermCountInOne.Less(15) && progress.Less(32) && normal.GreaterOrEq(14))
             {
                 diagnoses.Add("Олигоастенозооспермия");
             }
-            else if (spcc.Less(15) && norm.Less(14) && patg.Greater(86) && pr.GreaterOrEq(32))
+            else if (spermCountInOne.Less(15) && normal.Less(14) && patology.Greater(86) && progress.GreaterOrEq(32))
             {
                 diagnoses.Add("Олиготератозооспермия");
             }
-            else if (spcc.Less(15) && norm.Less(14) && patg.Greater(86) && pr.Less(32))
+            else if (spermCountInOne.Less(15) && normal.Less(14) && patology.Greater(86) && progress.Less(32))
             {
                 diagnoses.Add("Олигоастенотератозооспермия");
             }
             else
             {
-                if (spcc.Less(15))
+                if (spermCountInOne.Less(15))
                 {
                     diagnoses.Add("Олигозооспермия");
                 }
@@ -419,7 +419,7 @@ namespace WinUI.Analyses.Main
                     diagnoses.Add("Олигозооспермия");
                 }
 
-                if (pr.Less(32))
+                if (progress.Less(32))
                 {
                     diagnoses.Add("Астенозооспермия");
                 }
@@ -429,7 +429,7 @@ namespace WinUI.Analyses.Main
                     diagnoses.Add("Акинозооспермия");
                 }
 
-                if (norm.Less(14))
+                if (normal.Less(14))
                 {
                     diagnoses.Add("Тератозооспермия");
                 }
@@ -467,17 +467,17 @@ namespace WinUI.Analyses.Main
                 return true;
             }
 
-            var a = ValidationHelper.Int(this.FastForwardMove);
-            var b = ValidationHelper.Int(this.SlowForwardMove);
-            var c = ValidationHelper.Int(this.NotForwardMove);
-            var d = ValidationHelper.Int(this.NotSpermoMove);
+            var fast = ValidationHelper.Int(this.FastForwardMove);
+            var slow = ValidationHelper.Int(this.SlowForwardMove);
+            var notForward = ValidationHelper.Int(this.NotForwardMove);
+            var notMove = ValidationHelper.Int(this.NotSpermoMove);
 
-            if (!a.HasValue && !b.HasValue && !c.HasValue && !d.HasValue)
+            if (!fast.HasValue && !slow.HasValue && !notForward.HasValue && !notMove.HasValue)
             {
                 return false;
             }
 
-            return a.Result + b.Result + c.Result + d.Result == 100;
+            return fast.Result + slow.Result + notForward.Result + notMove.Result == 100;
         }
 
         private string CalcNormalForms()
@@ -487,13 +487,13 @@ namespace WinUI.Analyses.Main
                 return "-";
             }
 
-            var a = ValidationHelper.Int(this.PatologyForms);
-            if (!a.HasValue)
+            var patology = ValidationHelper.Int(this.PatologyForms);
+            if (!patology.HasValue)
             {
                 return string.Empty;
             }
 
-            return (100 - a.Result).ToString(CultureInfo.CurrentCulture);
+            return (100 - patology.Result).ToString(CultureInfo.CurrentCulture);
         }
 
         private string CalcNotSpermoMove()
@@ -503,16 +503,16 @@ namespace WinUI.Analyses.Main
                 return "-";
             }
 
-            var a = ValidationHelper.Int(this.FastForwardMove);
-            var b = ValidationHelper.Int(this.SlowForwardMove);
-            var c = ValidationHelper.Int(this.NotForwardMove);
+            var fast = ValidationHelper.Int(this.FastForwardMove);
+            var slow = ValidationHelper.Int(this.SlowForwardMove);
+            var notForward = ValidationHelper.Int(this.NotForwardMove);
 
-            if (!a.HasValue && !b.HasValue && !c.HasValue)
+            if (!fast.HasValue && !slow.HasValue && !notForward.HasValue)
             {
                 return string.Empty;
             }
 
-            return (100 - a.Result - b.Result - c.Result).ToString(CultureInfo.CurrentCulture);
+            return (100 - fast.Result - slow.Result - notForward.Result).ToString(CultureInfo.CurrentCulture);
         }
 
         private string CalcPatologyForms()
@@ -522,17 +522,17 @@ namespace WinUI.Analyses.Main
                 return "-";
             }
 
-            var a = ValidationHelper.Int(this.GolovkaDefects);
-            var b = ValidationHelper.Int(this.MiddlePartDefects);
-            var c = ValidationHelper.Int(this.HvostDefects);
-            var d = ValidationHelper.Int(this.MixedPatology);
+            var golovka = ValidationHelper.Int(this.GolovkaDefects);
+            var middlePart = ValidationHelper.Int(this.MiddlePartDefects);
+            var hvost = ValidationHelper.Int(this.HvostDefects);
+            var mixed = ValidationHelper.Int(this.MixedPatology);
 
-            if (!a.HasValue && !b.HasValue && !c.HasValue && !d.HasValue)
+            if (!golovka.HasValue && !middlePart.HasValue && !hvost.HasValue && !mixed.HasValue)
             {
                 return string.Empty;
             }
 
-            return (a.Result + b.Result + c.Result + d.Result).ToString(CultureInfo.CurrentCulture);
+            return (golovka.Result + middlePart.Result + hvost.Result + mixed.Result).ToString(CultureInfo.CurrentCulture);
         }
 
         private string CalcProgressMovement()
@@ -542,15 +542,15 @@ namespace WinUI.Analyses.Main
                 return "-";
             }
 
-            var pb = ValidationHelper.Int(this.FastForwardMove);
-            var mb = ValidationHelper.Int(this.SlowForwardMove);
+            var fast = ValidationHelper.Int(this.FastForwardMove);
+            var slow = ValidationHelper.Int(this.SlowForwardMove);
 
-            if (!pb.HasValue && !mb.HasValue)
+            if (!fast.HasValue && !slow.HasValue)
             {
                 return string.Empty;
             }
 
-            return (pb.Result + mb.Result).ToString(CultureInfo.CurrentCulture);
+            return (fast.Result + slow.Result).ToString(CultureInfo.CurrentCulture);
         }
 
         private string CalcSpermCountAll()
@@ -562,14 +562,14 @@ namespace WinUI.Analyses.Main
 
             try
             {
-                var a = ValidationHelper.Double(this.Obiem);
-                var b = ValidationHelper.Double(this.SpermCountInOne);
-                if (!a.HasValue || !b.HasValue)
+                var obiem = ValidationHelper.Double(this.Obiem);
+                var count = ValidationHelper.Double(this.SpermCountInOne);
+                if (!obiem.HasValue || !count.HasValue)
                 {
                     return string.Empty;
                 }
 
-                return Math.Round(a.Result * b.Result, 3).ToString(CultureInfo.CurrentCulture);
+                return Math.Round(obiem.Result * count.Result, 3).ToString(CultureInfo.CurrentCulture);
             }
             catch (Exception)
             {
@@ -584,17 +584,17 @@ namespace WinUI.Analyses.Main
                 return false;
             }
 
-            var frm = ValidationHelper.Int(this.FastForwardMove);
-            var slm = ValidationHelper.Int(this.SlowForwardMove);
-            var nfm = ValidationHelper.Int(this.NotForwardMove);
-            var jiz = ValidationHelper.Int(this.Jiznesposob);
+            var fast = ValidationHelper.Int(this.FastForwardMove);
+            var slow = ValidationHelper.Int(this.SlowForwardMove);
+            var notForward = ValidationHelper.Int(this.NotForwardMove);
+            var jiznesposob = ValidationHelper.Int(this.Jiznesposob);
 
-            if (!frm.HasValue && !slm.HasValue && !nfm.HasValue && !jiz.HasValue)
+            if (!fast.HasValue && !slow.HasValue && !notForward.HasValue && !jiznesposob.HasValue)
             {
                 return false;
             }
 
-            return frm.Result + slm.Result + nfm.Result > jiz.Result;
+            return fast.Result + slow.Result + notForward.Result > jiznesposob.Result;
         }
     }
 }
