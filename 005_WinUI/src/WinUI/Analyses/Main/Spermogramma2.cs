@@ -318,9 +318,9 @@ namespace WinUI.Analyses.Main
                 return result;
             }
 
-            var pm = new AnalysisValue<Double>(ProgressMovement);
-            var nf = new AnalysisValue<Double>(NormalForms);
-            var pof = new AnalysisValue<Double>(PatologyForms);
+            var progress = new AnalysisValue<Double>(ProgressMovement);
+            var normal = new AnalysisValue<Double>(NormalForms);
+            var patology = new AnalysisValue<Double>(PatologyForms);
             var spermCountInOne = new AnalysisValue<Double>(SpermCountInOne);
 
             if (new AnalysisValue<Double>(Obiem).Less(ObiemDefault))
@@ -340,19 +340,19 @@ namespace WinUI.Analyses.Main
             {
                 result.Add("Вискозипатия");
             }
-            if (pm.Less(ProgressMovementDefault) && nf.Less(4) && pof.Greater(96) && spermCountInOne.GreaterOrEq(SpermCountInOneDefault))
+            if (progress.Less(ProgressMovementDefault) && normal.Less(4) && patology.Greater(96) && spermCountInOne.GreaterOrEq(SpermCountInOneDefault))
             {
                 result.Add("Астенотератозооспермия");
             }
-            else if (spermCountInOne.Less(SpermCountInOneDefault) && pm.Less(ProgressMovementDefault) && nf.GreaterOrEq(4))
+            else if (spermCountInOne.Less(SpermCountInOneDefault) && progress.Less(ProgressMovementDefault) && normal.GreaterOrEq(4))
             {
                 result.Add("Олигоастенозооспермия");
             }
-            else if (spermCountInOne.Less(SpermCountInOneDefault) && nf.Less(4) && pof.Greater(96) && pm.GreaterOrEq(ProgressMovementDefault))
+            else if (spermCountInOne.Less(SpermCountInOneDefault) && normal.Less(4) && patology.Greater(96) && progress.GreaterOrEq(ProgressMovementDefault))
             {
                 result.Add("Олиготератозооспермия");
             }
-            else if (spermCountInOne.Less(SpermCountInOneDefault) && nf.Less(4) && pof.Greater(96) && pm.Less(ProgressMovementDefault))
+            else if (spermCountInOne.Less(SpermCountInOneDefault) && normal.Less(4) && patology.Greater(96) && progress.Less(ProgressMovementDefault))
             {
                 result.Add("Олигоастенотератозооспермия");
             }
@@ -366,7 +366,7 @@ namespace WinUI.Analyses.Main
                 {
                     result.Add("Олигозооспермия");
                 }
-                if (pm.Less(ProgressMovementDefault))
+                if (progress.Less(ProgressMovementDefault))
                 {
                     result.Add("Астенозооспермия");
                 }
@@ -374,7 +374,7 @@ namespace WinUI.Analyses.Main
                 {
                     result.Add("Акинозооспермия");
                 }
-                if (nf.Less(4))
+                if (normal.Less(4))
                 {
                     result.Add("Тератозооспермия");
                 }
@@ -426,12 +426,12 @@ namespace WinUI.Analyses.Main
             {
                 return "-";
             }
-            var pf = ValidationHelper.Int(PatologyForms);
-            if (!pf.HasValue)
+            var patology = ValidationHelper.Int(PatologyForms);
+            if (!patology.HasValue)
             {
                 return "";
             }
-            return (100 - pf.Result).ToString();
+            return (100 - patology.Result).ToString();
         }
 
         private String CalcNotSpermoMove()
@@ -456,15 +456,15 @@ namespace WinUI.Analyses.Main
             {
                 return "-";
             }
-            var gD = ValidationHelper.Int(GolovkaDefects);
-            var mpD = ValidationHelper.Int(MiddlePartDefects);
-            var hD = ValidationHelper.Int(HvostDefects);
-            var mM = ValidationHelper.Int(MixedPatology);
-            if (!gD.HasValue && !mpD.HasValue && !hD.HasValue && !mM.HasValue)
+            var golovka = ValidationHelper.Int(GolovkaDefects);
+            var middlePart = ValidationHelper.Int(MiddlePartDefects);
+            var hvost = ValidationHelper.Int(HvostDefects);
+            var mixed = ValidationHelper.Int(MixedPatology);
+            if (!golovka.HasValue && !middlePart.HasValue && !hvost.HasValue && !mixed.HasValue)
             {
                 return "";
             }
-            return (gD.Result + mpD.Result + hD.Result + mM.Result).ToString();
+            return (golovka.Result + middlePart.Result + hvost.Result + mixed.Result).ToString();
         }
 
         private String CalcProgressMovement()
@@ -513,12 +513,12 @@ namespace WinUI.Analyses.Main
             var fast = ValidationHelper.Int(FastForwardMove);
             var slow = ValidationHelper.Int(SlowForwardMove);
             var notForward = ValidationHelper.Int(NotForwardMove);
-            var notProgj = ValidationHelper.Int(Jiznesposob);
-            if (!fast.HasValue && !slow.HasValue && !notForward.HasValue && !notProgj.HasValue)
+            var jiznesposob = ValidationHelper.Int(Jiznesposob);
+            if (!fast.HasValue && !slow.HasValue && !notForward.HasValue && !jiznesposob.HasValue)
             {
                 return false;
             }
-            return fast.Result + slow.Result + notForward.Result > notProgj.Result;
+            return fast.Result + slow.Result + notForward.Result > jiznesposob.Result;
         }
     }
 }
