@@ -329,10 +329,7 @@ namespace WinUI.Analyses.Main
             }
 
             var vidSpermy = VneshniyVid.ToLower();
-            var hemoEnd1 = "розовая гомогенная";
-            var hemoEnd2 = "красная гомогенная";
-            var hemoEnd3 = "бурая гомогенная";
-            if (vidSpermy.Contains(hemoEnd1) || vidSpermy.Contains(hemoEnd2) || vidSpermy.Contains(hemoEnd3))
+            if (vidSpermy.Contains("розовая гомогенная") || vidSpermy.Contains("красная гомогенная") || vidSpermy.Contains("бурая гомогенная"))
             {
                 result.Add("Гемоспермия");
             }
