@@ -174,8 +174,7 @@ namespace WinUI.Analyses
         {
             var data = DataProducer.CreateForReport(this).Produce();
             var generator = App.Kernel.Get<IReportGenerator>();
-            var result = generator.ExportReportToPdf(data);
-            return result;
+            return generator.ExportReportToPdf(data);
         }
 
         private static class SpermoExtraDiagnoses
