@@ -186,7 +186,7 @@ namespace WinUI.Analyses
                 "в окрашенных мазках сперматозоиды не обнаружены"
             };
 
-            private static readonly List<string> aligozoosperm = new List<string>
+            private static readonly List<string> oligozoosperm = new List<string>
             {
                 "нативном препарате",
                 "мкл обнаружено",
@@ -226,7 +226,7 @@ namespace WinUI.Analyses
 
                 if (azoosperm.All(value.Contains))
                     return "Азооспермия.";
-                if (aligozoosperm.All(value.Contains))
+                if (oligozoosperm.All(value.Contains))
                     return "Олигозооспермия.";
                 if (kriptozoosperm1.All(value.Contains) || kriptozoosperm2.All(value.Contains))
                     return "Криптозооспермия.";
