@@ -51,7 +51,7 @@ namespace WinUI.Analyses.Additional
                 }
 
                 return Math
-                          .Round(dkpResult.Result * Math.Pow(10, 6) * IndexOfActivnost / allSpermCountResult.Result /
+                          .Round(dkpResult.Result * Math.Pow(10, 6) * AktivnostFactor / allSpermCountResult.Result /
                                  278, 2)
                           .ToString(System.Globalization.CultureInfo.CurrentCulture);
             }
@@ -100,7 +100,7 @@ namespace WinUI.Analyses.Additional
                 }
 
                 return Math
-                          .Round(dkpResult.Result * Math.Pow(10, 4) * IndexOfActiveAkroIndex / pkResult.Result /
+                          .Round(dkpResult.Result * Math.Pow(10, 4) * IndexFactor / pkResult.Result /
                                  allSpermCountResult.Result,
                               2).ToString(System.Globalization.CultureInfo.CurrentCulture);
             }
@@ -117,65 +117,65 @@ namespace WinUI.Analyses.Additional
             }
         }
 
-        private double IndexOfActiveAkroIndex
+        private double IndexFactor
         {
             get
             {
                 double value = ValidationHelper.Double(AllSpermCount).Result;
-                double index = 1.6;
+                double factor = 1.6;
                 if ((int) value == 0)
                 {
-                    index = 1;
+                    factor = 1;
                 }
                 else if ((value) <= 30)
                 {
-                    index = 0.1;
+                    factor = 0.1;
                 }
                 else if ((value) <= 60)
                 {
-                    index = 0.2;
+                    factor = 0.2;
                 }
                 else if (value <= 120)
                 {
-                    index = 0.4;
+                    factor = 0.4;
                 }
                 else if (value <= 240)
                 {
-                    index = 0.8;
+                    factor = 0.8;
                 }
 
-                return index;
+                return factor;
             }
         }
 
-        private double IndexOfActivnost
+        private double AktivnostFactor
         {
             get
             {
                 double value = ValidationHelper.Double(AllSpermCount).Result;
-                double index = 80;
+                double factor = 80;
                 if ((int) value == 0)
                 {
-                    index = 1;
+                    factor = 1;
                 }
                 else if ((value) <= 30)
                 {
-                    index = 5;
+                    factor = 5;
                 }
                 else if ((value) <= 60)
                 {
-                    index = 10;
+                    factor = 10;
                 }
                 else if (value <= 120)
                 {
-                    index = 20;
+                    factor = 20;
                 }
                 else if (value <= 240)
                 {
-                    index = 40;
+                    factor = 40;
                 }
 
-                return index;
+                return factor;
             }
         }
 
