@@ -73,11 +73,11 @@ namespace WinUI.Analyses.Additional
             {
                 if (HasTire(Dekondensa, NezreliyHromatin))
                     return "-";
-                var z = ValidationHelper.Double(Dekondensa);
-                var d = ValidationHelper.Double(NezreliyHromatin);
-                if (z.HasValue && d.HasValue)
+                var g1 = ValidationHelper.Double(Dekondensa);
+                var g2 = ValidationHelper.Double(NezreliyHromatin);
+                if (g1.HasValue && g2.HasValue)
                 {
-                    return (z.Result + 2.0 * d.Result).ToString(CultureInfo.CurrentCulture);
+                    return (g1.Result + 2.0 * g2.Result).ToString(CultureInfo.CurrentCulture);
                 }
                 return "";
             }
