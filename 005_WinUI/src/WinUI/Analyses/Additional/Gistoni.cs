@@ -114,8 +114,7 @@ namespace WinUI.Analyses.Additional
             var res = new List<string>();
             if (AllHasTire(Dekondensa, NezreliyHromatin, StepOfCondAndStab, ZrelieSpermatozoidi))
                 return res;
-            var zrele = new AnalysisValue<int>(ZrelieSpermatozoidi);
-            if (zrele.Less(70) || new AnalysisValue<int>(StepOfCondAndStab).Greater(40))
+            if (new AnalysisValue<int>(ZrelieSpermatozoidi).Less(70) || new AnalysisValue<int>(StepOfCondAndStab).Greater(40))
                 res.Add("Нарушена конденсация (упаковка) хроматина сперматозоидов");
 
 
@@ -275,8 +274,7 @@ namespace WinUI.Analyses.Additional
             var small = ValidationHelper.Int(SmallHalo);
             var withoutHalo = ValidationHelper.Int(WithoutHalo);
             var degraded = ValidationHelper.Int(Degraded);
-            var p = new[] { BigHalo, MediumHalo, SmallHalo, Degraded, WithoutHalo };
-            if (p.Contains("-"))
+            if (new[] { BigHalo, MediumHalo, SmallHalo, Degraded, WithoutHalo }.Contains("-"))
                 return true;
             if (big.HasValue && medium.HasValue && small.HasValue && withoutHalo.HasValue && degraded.HasValue)
                 if (big.Result + medium.Result + small.Result + withoutHalo.Result + degraded.Result != 100)

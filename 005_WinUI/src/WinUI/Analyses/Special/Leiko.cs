@@ -30,9 +30,7 @@ namespace WinUI.Analyses.Special
             if (Leikocyti == "-")
                 return result;
 
-            var leikos = new AnalysisValue<double>(Leikocyti);
-
-            if (leikos.GreaterOrEq(1))
+            if (new AnalysisValue<double>(Leikocyti).GreaterOrEq(1))
                 result.Add("Пиоспермия");
 
             if(result.Count == 0)

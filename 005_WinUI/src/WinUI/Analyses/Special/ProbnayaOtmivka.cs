@@ -64,9 +64,7 @@ namespace WinUI.Analyses.Special
             if (Concentration == "-")
                 return result;
 
-            var concentration = new AnalysisValue<double>(Concentration);
-
-            if (concentration.Less(1))
+            if (new AnalysisValue<double>(Concentration).Less(1))
                 result.Add("Количество прогрессивно подвижных сперматозоидов недостаточно для проведения ИОСС");
 
             if (result.Count == 0)
