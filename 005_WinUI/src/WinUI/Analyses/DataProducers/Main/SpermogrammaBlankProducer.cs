@@ -32,12 +32,12 @@ namespace WinUI.Analyses.DataProducers.Main
 				patient.Doctor == null ? "нет"  : patient.Doctor.ToString(), patient.Phone , patient.Email, string.Empty, Model.Model.Note);
 			data.ExtendedData.AddExtendedDataRow(Model.ResultsViewModel.IsSpermogrammaByKruger);
 
-			var w = new SpermoData();
+			var warnings = new SpermoData();
 
 			return new List<ReportData>
 			{
 				new ReportData {Data = data.Output, DataTableName = "CommonData"},
-				new ReportData {Data = w.Output, DataTableName = "Warnings"},
+				new ReportData {Data = warnings.Output, DataTableName = "Warnings"},
 				new ReportData {Data = data.ExtendedData, DataTableName = "ExtendedData"}
 			};
 		}

@@ -47,8 +47,8 @@ namespace WinUI.Analyses.DataProducers.Main
 				results.Eritro, results.Epiteali, results.Lipoidi, results.Agglutina, results.Agrega,
 				patient.Doctor == null ? "нет"  : patient.Doctor.ToString(), patient.Phone , patient.Email, user.ToString(),  Model.Model.Note);
 
-			var w = new SpermoData();
-			w.Output.AddOutputRow(
+			var warnings = new SpermoData();
+			warnings.Output.AddOutputRow(
 				patient.ToString(), patient.BirthYear, Model.Model.Research.SexualAbstinence, Model.Model.Research.CreationDate.ToLongDateString(),
 				Model.Model.Conclusion,
 				toWarn.Contains(NameOf<Spermogramma>.Property(x => x.Obiem)) ? warnMark : string.Empty,
@@ -83,7 +83,7 @@ namespace WinUI.Analyses.DataProducers.Main
 			return new List<ReportData>
 			{
 				new ReportData {Data = data.Output, DataTableName = "CommonData"},
-				new ReportData {Data = w.Output, DataTableName = "Warnings"},
+				new ReportData {Data = warnings.Output, DataTableName = "Warnings"},
 				new ReportData {Data = data.ExtendedData, DataTableName = "ExtendedData"}
 			};
 		}
