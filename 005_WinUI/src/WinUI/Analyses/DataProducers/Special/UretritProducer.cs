@@ -28,7 +28,7 @@ namespace WinUI.Analyses.DataProducers.Special
 			tableData.Output.AddOutputRow(Uretrit.EpitaliKletkiName, results.EpitaliKletki, Uretrit.EpitaliKletkiDefault, toWarn.Contains(NameOf<Uretrit>.Property(x => x.EpitaliKletki)));
 			tableData.Output.AddOutputRow(Uretrit.LeikocytiName, results.Leikocyti, Uretrit.LeikocytiDefault, toWarn.Contains(NameOf<Uretrit>.Property(x => x.Leikocyti)));
 			tableData.Output.AddOutputRow(Uretrit.EritrocytiName, results.Eritrocyti, Uretrit.EritrocytiDefault, toWarn.Contains(NameOf<Uretrit>.Property(x => x.Eritrocyti)));
-			tableData.Output.AddOutputRow(Uretrit.SlizName, results.Sliz, Uretrit.SlizDefault, toWarn.Contains(NameOf<Secret>.Property(x => x.Sliz)));
+			tableData.Output.AddOutputRow(Uretrit.SlizName, results.Sliz, Uretrit.SlizDefault, toWarn.Contains(NameOf<Uretrit>.Property(x => x.Sliz)));
 			tableData.Output.AddOutputRow(Uretrit.MikrofloraName, results.Mikroflora, Uretrit.MikrofloraDefault, toWarn.Contains(NameOf<Uretrit>.Property(x => x.Mikroflora)));
 			tableData.Output.AddOutputRow(Uretrit.TrihomonadiName, results.Trihomonadi, Uretrit.TrihomonadiDefault, toWarn.Contains(NameOf<Uretrit>.Property(x => x.Trihomonadi)));
 			tableData.Output.AddOutputRow(Uretrit.NeisseriaName, results.Neisseria, Uretrit.NeisseriaDefault, toWarn.Contains(NameOf<Uretrit>.Property(x => x.Neisseria)));
