@@ -8,7 +8,7 @@ namespace WinUI.Utils {
     #endregion
 
     /// <summary>
-    ///     Менеджер оповещений для HealthClinic.View
+    ///     Менеджер оповещений для WinUI
     /// </summary>
     public static class PopupMessageManager {
         #region Static Fields
