@@ -13,23 +13,23 @@ namespace WinUI.Utils
 {
     public static class Printing
     {
-        private const int FirstPartHours = 14;
+        private const int FirstShiftEndHour = 14;
 
-        public static void PrintTodayJournal(bool isFirstPart)
+        public static void PrintTodayJournal(bool isFirstShift)
         {
             var analyses = ServerConnector.GetTodayJournal();
             var verticalPrinting = Array.Empty<AnalysisType>();
-            var inAnalysesTypes = isFirstPart
+            var shiftJournal = isFirstShift
                 ? analyses.Select(x => new JournalDto
                 {
-                    AnalysisType = x.AnalysisType, Patients = x.Patients.Where(y => y.Analysis.Research.CreationDate.Hour < FirstPartHours).ToList()
+                    AnalysisType = x.AnalysisType, Patients = x.Patients.Where(y => y.Analysis.Research.CreationDate.Hour < FirstShiftEndHour).ToList()
                 })
                 : analyses.Select(x => new JournalDto
                 {
-                    AnalysisType = x.AnalysisType, Patients = x.Patients.Where(y => y.Analysis.Research.CreationDate.Hour >= FirstPartHours).ToList()
+                    AnalysisType = x.AnalysisType, Patients = x.Patients.Where(y => y.Analysis.Research.CreationDate.Hour >= FirstShiftEndHour).ToList()
                 });
 
-            var journal = inAnalysesTypes.Where(x => x.Patients.Count > 0).ToArray();
+            var journal = shiftJournal.Where(x => x.Patients.Count > 0).ToArray();
             PrintJournal(journal.Where(x => verticalPrinting.Contains(x.AnalysisType)).ToList(), ReportTemplatesPathes.JournalVertical);
             PrintJournal(journal.Where(x => !verticalPrinting.Contains(x.AnalysisType)).ToList(), ReportTemplatesPathes.JournalHorizontal);
         }
