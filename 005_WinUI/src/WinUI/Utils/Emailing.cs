@@ -21,7 +21,7 @@ namespace WinUI.Utils {
         }
 
         #endregion
-        private static readonly Guid fenvaNorAffiliateId = Guid.Parse("F342433E-F36B-1410-8C39-003A037DDCB7");
+        private static readonly Guid fenvaNorAffiliateId = ConnectionPresets.FenvaNorAffiliateId;
         const string FenvaNorName = "Клиника \"Alfa\"";
         const string MGUName = "Лаборатория андрологии";
         const string FenvaNorText = @"
