@@ -244,7 +244,7 @@ namespace WinUI.Communication
                                                  && x.Research.CreationDate.Year == today.Year)
                     .ToList();
 
-                var result = repo.Context.PriceListEntities.OrderBy(x => x.Order).ToList()
+                return repo.Context.PriceListEntities.OrderBy(x => x.Order).ToList()
                     .Select(x => new PriceListTodayItemDto()
                     {
                         Price = x.Price,
@@ -255,8 +255,6 @@ namespace WinUI.Communication
                         IsAvailableToday = analysesToday.All(y => y.Type != x.AnalysisType)
                     })
                     .ToList();
-
-                return result;
             }
         }
 
