@@ -397,7 +397,7 @@ namespace WinUI.Communication
                     .ToList();
 
                 var ids = patients.Select(x => x.Id).ToList();
-                var analysesQuery = repo.Context.AnalysisEntities.Include(x => x.Research)
+                var analyses = repo.Context.AnalysisEntities.Include(x => x.Research)
                     .Where(y => ids.Contains(y.Research.PatientId))
                     .Select(x => new
                     {
@@ -421,17 +421,17 @@ namespace WinUI.Communication
                     .Select(x => new PatientListItemViewModel()
                     {
                         Patient = TinyMapper.Map<PatientModel>(x),
-                        LastDate = analysesQuery
+                        LastDate = analyses
                             .Where(y => y.PatientId == x.Id)
                             .OrderByDescending(y => y.CreationDate)
                             .Select(y => y.CreationDate)
                             .DefaultIfEmpty(x.CreationDate)
                             .First(),
-                        UndoneAnalysisCount = analysesQuery.Where(y => y.PatientId == x.Id && !y.IsFinished).Count(),
-                        UnprintAnalysisCount = analysesQuery.Where(y => y.PatientId == x.Id && !y.IsPrinted).Count(),
-                        UnemailAnalysisCount = analysesQuery.Where(y => y.PatientId == x.Id && y.LastTimeSent == null)
+                        UndoneAnalysisCount = analyses.Where(y => y.PatientId == x.Id && !y.IsFinished).Count(),
+                        UnprintAnalysisCount = analyses.Where(y => y.PatientId == x.Id && !y.IsPrinted).Count(),
+                        UnemailAnalysisCount = analyses.Where(y => y.PatientId == x.Id && y.LastTimeSent == null)
                             .Count(),
-                        AllAnalysisCount = analysesQuery.Where(y => y.PatientId == x.Id).Count()
+                        AllAnalysisCount = analyses.Where(y => y.PatientId == x.Id).Count()
                     }).ToList();
 
                 if (model.LastDate.HasValue)
