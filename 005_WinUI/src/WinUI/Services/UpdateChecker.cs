@@ -45,7 +45,7 @@ namespace WinUI.Services
         #endregion
 
 
-        #region Open
+        #region CheckAsync
 
         /// <summary>
         /// Проверяет наличие обновления на Gitea. Возвращает null, если версия не новее
