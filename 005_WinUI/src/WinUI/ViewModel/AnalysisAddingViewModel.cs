@@ -11,7 +11,7 @@ namespace WinUI.ViewModel
 {
     public sealed class AnalysisAddingViewModel : ViewModelBase
     {
-        private string sexualAbstience;
+        private string sexualAbstinence;
         public ObservableCollection<AnalysisTypeChoosingViewModel> Items { get; set; }
         public bool IsNewCard { get; set; }
         public bool IsAutoPrint { get; set; }
@@ -38,10 +38,10 @@ namespace WinUI.ViewModel
 
         public string SexualAbstinence
         {
-            get => sexualAbstience;
+            get => sexualAbstinence;
             set
             {
-                sexualAbstience = value;
+                sexualAbstinence = value;
                 RaisePropertyChanged(() => CanAdd);
             }
         }

@@ -268,7 +268,7 @@ namespace WinUI.Windows
             }
         }
 
-        private void PrintUnprined_OnClick(object sender, RoutedEventArgs e)
+        private void PrintUnprinted_OnClick(object sender, RoutedEventArgs e)
         {
             var selectedPatient = (PatientListItemViewModel)GridPatients.SelectedValue;
             var unprintedAnalyses = ServerConnector.GetAnalysesByPatientId(selectedPatient.Patient.Id)

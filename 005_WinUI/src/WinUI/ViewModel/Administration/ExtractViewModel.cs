@@ -18,7 +18,7 @@ namespace WinUI.ViewModel.Administration
         public string Cost { get; set; }
         public string Count { get; set; }
         public string FreeCount { get; set; }
-        public static ExtractItemViewModel FromExtactItem(ExtractItem item) =>
+        public static ExtractItemViewModel FromExtractItem(ExtractItem item) =>
             new ExtractItemViewModel
             {
                 AnalysisName = item.AnalysisName,
@@ -76,7 +76,7 @@ namespace WinUI.ViewModel.Administration
         };
 
         var model = ServerConnector.GetExtract(request);
-        foreach (var vm in model.Items.Select(ExtractItemViewModel.FromExtactItem))
+        foreach (var vm in model.Items.Select(ExtractItemViewModel.FromExtractItem))
         {
             Items.Add(vm);
         }
