@@ -49,8 +49,7 @@ namespace WinUI.ViewModel
 
         private void RemoveCommandExecute(Window window)
         {
-            var confirm = PopupMessageManager.Question("Вы уверены, что хотите удалить анализ?");
-            if (!confirm)
+            if (!PopupMessageManager.Question("Вы уверены, что хотите удалить анализ?"))
                 return;
 
             ServerConnector.RemoveAnalysis(Model.Id);

@@ -38,8 +38,7 @@ namespace WinUI.Views
         private void BtnEditAnalysis_Click(object sender, RoutedEventArgs e)
         {
             EditAnalysisWindow window = new EditAnalysisWindow();
-            EditAnalysisViewModel viewModel = new EditAnalysisViewModel(analysisModel);
-            window.DataContext = viewModel;
+            window.DataContext = new EditAnalysisViewModel(analysisModel);
             window.ShowDialog();
         }
 
@@ -47,9 +46,7 @@ namespace WinUI.Views
         {
             if (!_savedAsFinished && analysisModel.IsFinished)
             {
-                var result = PopupMessageManager.Question("Вы уверены, что данные введены корректно? После сохранения данные будут недоступны для редактирования");
-
-                if (!result)
+                if (!PopupMessageManager.Question("Вы уверены, что данные введены корректно? После сохранения данные будут недоступны для редактирования"))
                     return;
             }
 

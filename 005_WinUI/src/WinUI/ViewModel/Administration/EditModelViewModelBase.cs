@@ -48,8 +48,7 @@ namespace WinUI.ViewModel.Administration
 
         private void AddExecute()
         {
-            var newModel = CreateNewDefaultModel();
-            Items.Add(newModel);
+            Items.Add(CreateNewDefaultModel());
         }
 
         protected virtual bool CanAddExecute() => true;
