@@ -19,7 +19,7 @@ namespace WinUI.Analyses.Main
         public static IMarData Get(DateTime dateTime)
         {
             return dateTime <= AnalysisVersions.Mar2
-                ? (IMarData) new Mar1()
+                ? new Mar1()
                 : new Mar2();
         }
 
