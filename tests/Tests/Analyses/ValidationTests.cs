@@ -29,6 +29,7 @@ namespace Tests.Analyses
         [InlineData("", false, false, false, false)]
         [InlineData("-", false, false, false, false)]
         [InlineData("abc", false, false, false, false)]
+        [InlineData("99999999999", false, false, false, false)]
         [InlineData("4", true, true, false, false)]
         [InlineData("5", false, true, false, true)]
         [InlineData("6", false, false, true, true)]

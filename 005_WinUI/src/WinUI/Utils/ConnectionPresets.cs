@@ -56,7 +56,7 @@ namespace WinUI.Utils {
                 address = DefaultServerAddress;
             }
 
-            if (Uri.IsWellFormedUriString(address, UriKind.Absolute)) {
+            if (address.Contains("://") && Uri.IsWellFormedUriString(address, UriKind.Absolute)) {
                 return address;
             }
 

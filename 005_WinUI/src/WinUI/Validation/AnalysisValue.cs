@@ -21,7 +21,7 @@ namespace WinUI.Validation
             {
                 this.value = (T)Convert.ChangeType(value, typeof(T));
             }
-            catch (FormatException)
+            catch (Exception exception) when (exception is FormatException || exception is OverflowException)
             {
                 this.value = default(T);
                 isNull = true;
