@@ -144,6 +144,7 @@ public sealed class ReportGenerator : IReportGenerator
 
         ev.Graphics.FillRectangle(Brushes.White, rectangle);
         ev.Graphics.DrawImage(pageImage, rectangle);
+        pageImage.Dispose();
 
         currentPageIndex++;
         ev.HasMorePages = currentPageIndex < streams.Count;
